@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+using MiveTra.Core.Helpers;
+using MiveTra.Core.Models;
+using System.Reactive.Linq;
+using Akavache;
+
+namespace MiveTra
+{
+	/// <summary>
+	/// Empty shell over the base layout.
+	/// </summary>
+	public class RoundSelector : MiveTra.Core.Views.BaseStackLayout
+	{
+
+		public RoundSelector ()
+		{
+			
+		}
+	}
+}

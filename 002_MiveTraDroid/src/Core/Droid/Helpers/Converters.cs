@@ -1,0 +1,16 @@
+using Android.OS;
+
+namespace MiveTra.Droid.Core.Droid.Helpers
+{
+    public static class Converters
+    {
+        /// <summary>
+        /// Multiplies by ScaledDensity, so the user's font scale also affects the result; 10 sp at
+        /// 2.0 gives 20 px.
+        /// </summary>
+        public static float SpToPixels( float pixels )
+        {
+            return pixels * ( Android.App.Application.Context.Resources.DisplayMetrics.ScaledDensity );
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using Android.App;
+using Android.Content;
+using MiveTra.Core.Services;
+using System.IO;
+using Xamarin.Forms;
+
+namespace MiveTra.Droid.Core.Droid.Services
+{
+    public class FileSystemServiceDroid : IFileSystemService
+    {
+        public bool FileExists( string filePath )
+        {
+            // This needs MainActivity.Instance to be set, otherwise dereferencing it throws.
+            var assetsMgr = (MainActivity.Instance as Context).Assets;
+
+            try
+            {
+                // The opened stream is never disposed; the method only tests for existence.
+                assetsMgr.Open( filePath );
+                return true;
+            }
+            catch ( Java.IO.FileNotFoundException )
+            {
+                return false;
+            }
+        }
+
+        public string ReadData( string fileName )
+        {
+            var assetsMgr = (MainActivity.Instance as Context).Assets;
+
+            // Reads from the APK assets, not the file system; a missing file throws.
+            using ( var reader = new StreamReader( assetsMgr.Open( fileName ) ) )
+            {
+                return reader.ReadToEnd();
+            }
+        }        
+    }
+}

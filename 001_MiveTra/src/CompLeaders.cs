@@ -28,7 +28,7 @@ namespace MiveTra
 		/// Member names here are lowercase apart from FilterLists, so the JSON keys must match
 		/// these spellings.
 		/// </summary>
-		public FilterLists FilterLists { get; set; }
+		public Core.FilterLists FilterLists { get; set; }
 		public Common common { get; set; }
 		public Config config { get; set; }
 

@@ -32,8 +32,8 @@ namespace MiveTra
         protected override void LoadDataCommandBehaviour(object obj)
         {
             base.LoadDataCommandBehaviour(obj);
-            // The returned task is not awaited, so this method returns before the videos load;
-            // failures are reported inside ExecuteLoadVideosCommand.
+            // The returned task is not awaited, so this method returns before the videos and news
+            // load; failures are reported inside ExecuteLoadVideosCommand.
             ExecuteLoadVideosCommand();
         }
 
@@ -42,7 +42,7 @@ namespace MiveTra
             try
             {
 
-                string ytUrl = "https://www.youtube.com/feeds/videos.xml?channel_id=" + AppConfigService.Config.NewsFeedSettings.YouTubeChannelID;
+                string ytUrl = AppConfigService.Config.NewsFeedSettings.VideoFeedUrl + AppConfigService.Config.NewsFeedSettings.YouTubeChannelID;
                 // The cache key is prefixed with "rssFeed_", so this feed is stored as
                 // "rssFeed_ytFeed".
                 string ytRss = await GetFeed(ytUrl, "ytFeed");
@@ -50,6 +50,10 @@ namespace MiveTra
                 var ytFeed = await ParseYTFeed(ytRss);
 
                 VideoFeedItems.ReplaceRange(ytFeed);
+
+                string newsRss = await GetFeed(AppConfigService.Config.NewsFeedSettings.NewsFeedUrl, "newsFeed");
+
+                FeedItems.ReplaceRange(await ParseRSSFeed(newsRss));
             }
             catch (Exception)
             {
@@ -123,6 +127,26 @@ namespace MiveTra
                 var feedList = rssFeedItems.ToList();
 
                 return feedList;
+            });
+        }
+
+        /// <summary>
+        /// Reads an RSS 2.0 channel's items; the image is the item's enclosure, when it has one.
+        /// </summary>
+        private async Task<List<RSSFeedItem>> ParseRSSFeed(string rss)
+        {
+            return await Task.Run(() =>
+            {
+                int id = 0;
+                return XDocument.Parse(rss).Descendants("item").Select(item => new RSSFeedItem()
+                {
+                    Id = id++,
+                    Title = (string)item.Element("title"),
+                    Description = (string)item.Element("description"),
+                    Link = (string)item.Element("link"),
+                    PublishDate = (string)item.Element("pubDate"),
+                    Image = (string)item.Element("enclosure")?.Attribute("url"),
+                }).ToList();
             });
         }
 

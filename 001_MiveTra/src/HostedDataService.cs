@@ -8,6 +8,7 @@ using MiveTra.Core.Services;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Plugin.Connectivity;
+using System.Reactive.Linq;
 
 namespace MiveTra
 {

@@ -1,4 +1,3 @@
-using MiveTra.Core.Extensions;
 using MiveTra.Core.Helpers;
 using System;
 using System.Collections.Generic;

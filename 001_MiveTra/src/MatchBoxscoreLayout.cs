@@ -41,9 +41,9 @@ namespace MiveTra
 			listHeader.Children.Add (header);
             
 
-            this.FindByName<MiveTra.Repeater>("BoxscoreRepeater2").ItemTemplate = new DataTemplate(typeof(CustomStandingsCell));
+            this.FindByName<MiveTra.RepeaterView>("BoxscoreRepeater2").ItemTemplate = new DataTemplate(typeof(CustomStandingsCell));
             
-            this.FindByName<MiveTra.Repeater>("BoxscoreRepeater3").ItemTemplate = new DataTemplate(typeof(CustomStandingsCell));
+            this.FindByName<MiveTra.RepeaterView>("BoxscoreRepeater3").ItemTemplate = new DataTemplate(typeof(CustomStandingsCell));
             
             
             

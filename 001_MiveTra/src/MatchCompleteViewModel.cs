@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using MiveTra.Core.Helpers;
 using MiveTra.Core.Services;
-using Telvaza.Interfaces;
 using System.Reflection;
 
 namespace MiveTra

@@ -135,7 +135,7 @@ namespace MiveTra
                 HostedDataService hs = new HostedDataService();
 
                 var items = await hs.GetStandings(true);
-                if (Settings.CurrentComp != string.Empty)
+                if (items.competitionId != string.Empty)
                 {
                     // Settings take the server's current competition, phase, match type and pool,
                     // replacing earlier picks.

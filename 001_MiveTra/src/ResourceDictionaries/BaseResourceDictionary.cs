@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.StyleSheets;
 using MiveTra.Core.Services;
-using MiveTra.Core.Animations;
 using MiveTra.Core.Helpers;
 
 namespace MiveTra.ResourceDictionaries

@@ -10,8 +10,8 @@ using MiveTra.Core.Services;
 namespace MiveTra
 {
 	/// <summary>
-	/// A match in progress, from the live feed: clock, period, scores, one leaders block per
-	/// live leader field of the sport and one bar per live statistic.
+	/// A match in progress, from the live feed: clock, period, scores, one block of the five
+	/// leading players per live leader field of the sport and one bar per live statistic.
 	/// </summary>
 	public class MatchLiveViewModel : BaseViewModel
 	{
@@ -74,7 +74,7 @@ namespace MiveTra
 						Title = ("STAT_PERSONCOMP_" + sport + "_" + field + "_NAME").Translate(),
 						Leaders = players.OrderByDescending(x => Convert.ToDouble(prop.GetValue(x.p)))
 							.Select(x => new LeaderDetails { playerName = x.p.name, teamName = x.team, value = prop.GetValue(x.p).ToString() })
-							.ToList()
+							.Take(5).ToList()
 					});
 				}
 				LeadersData.ReplaceRange(blocks);

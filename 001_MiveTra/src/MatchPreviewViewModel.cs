@@ -43,7 +43,7 @@ namespace MiveTra
 				{
 					var lead = new LeadersBlockContent();
 					lead.Title = ("STAT_PERSONCOMP_" + AppConfigService.Config.DataFeedSettings.Sport + "_" + preview.leadersFieldOrder[i] + "_NAME").Translate();
-					lead.Leaders = preview.leaderData[i].ToList();
+					lead.Leaders = preview.leaderData[i].Take(5).ToList();
 					if (lead.Leaders.Count > 0)
 						LeadersData.Add(lead);
 				}

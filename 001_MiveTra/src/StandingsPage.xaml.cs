@@ -61,12 +61,12 @@ namespace MiveTra
 
         /// <summary>
         /// Fetches the standings separately, only to read fieldOrder. It does nothing if there is
-        /// no ColumnsStack.
+        /// no ColumnsStack, as before the lazy layout has loaded.
         /// </summary>
         private async void LoadColumns()
         {
             
-            var columnsStack = this.FindByName<StackLayout>("ColumnsStack");
+            var columnsStack = Content == null ? null : this.FindByName<StackLayout>("ColumnsStack");
             if (columnsStack == null) return;
             var ds = new HostedDataService();
 

@@ -15,13 +15,30 @@ using Newtonsoft.Json.Linq;
 namespace MiveTra
 {
 	/// <summary>
-	/// Empty shell; its content and behaviour come from the base layout.
+	/// The channel's videos; a tapped video opens its detail page.
 	/// </summary>
 	public class VideoFeedLayout : MiveTra.Core.Views.BaseStackLayout
 	{
 		public VideoFeedLayout ()
 		{
 			
+		}
+
+		/// <summary>
+		/// Opens the detail page for a tapped video, then clears the selection so the same video
+		/// can be tapped again.
+		/// </summary>
+		private async void OnItemSelected(object sender, SelectedItemChangedEventArgs args)
+		{
+			var _VideoFeedItem = args.SelectedItem as RSSFeedItem;
+
+			if (_VideoFeedItem == null)
+			{
+				return;
+			}
+			await this.Navigation.PushAsync(new VideoDetailPage(_VideoFeedItem));
+
+			this.FindByName<ListView>("VideoListView").SelectedItem = null;
 		}
 	}
 }

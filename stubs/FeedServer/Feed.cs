@@ -124,11 +124,7 @@ namespace MiveTra.FeedServer
 
         static int Points(JsonNode line) => 2 * ((int)line["fgm"] - (int)line["tpm"]) + 3 * (int)line["tpm"] + (int)line["ftm"];
 
-        int Score(JsonObject m, int teamId)
-        {
-            if (!Played(m)) return 0;
-            return m["lines"][teamId.ToString(Invariant)].AsArray().Sum(Points);
-        }
+        int Score(JsonObject m, int teamId) => LinesOf(m, teamId).Sum(Points);
 
         JsonObject CompetitorOf(JsonObject m, int? teamId, bool home)
         {
@@ -168,12 +164,18 @@ namespace MiveTra.FeedServer
         JsonNode Schedule(JsonObject comp, NameValueCollection q)
         {
             var current = comp["current"];
-            var round = Pick(q, "roundNumber", current["round"]);
             var phase = Pick(q, "phaseName", current["phase"]);
             var matchType = Pick(q, "matchType", current["matchType"]);
             var pool = Pick(q, "poolNumber", current["pool"]);
             var dateFilter = q["dateFilter"] ?? "";
-            var selection = MatchesOf(comp).Where(m => S(m["round"]) == round && S(m["phase"]) == phase && S(m["matchType"]) == matchType && S(m["pool"]) == pool).ToList();
+            var filtered = MatchesOf(comp).Where(m => S(m["phase"]) == phase && S(m["matchType"]) == matchType && S(m["pool"]) == pool).ToList();
+            // With no known round asked for (the app sends "0" after a filter change), the current
+            // round, or else the first round this selection plays in.
+            var rounds = comp["rounds"].AsArray().Select(r => S(r["number"])).ToList();
+            var round = rounds.Contains(q["roundNumber"]) ? q["roundNumber"]
+                : filtered.Any(m => S(m["round"]) == S(current["round"])) ? S(current["round"])
+                : rounds.FirstOrDefault(r => filtered.Any(m => S(m["round"]) == r)) ?? S(current["round"]);
+            var selection = filtered.Where(m => S(m["round"]) == round).ToList();
             var shown = selection.Where(m => dateFilter == "" || S(m["date"]) == dateFilter);
             var answer = new JsonObject
             {
@@ -301,7 +303,7 @@ namespace MiveTra.FeedServer
             ? ((int)value / 60).ToString(Invariant) + "." + ((int)value % 60).ToString("00", Invariant)
             : value.ToString(Invariant);
 
-        IEnumerable<JsonNode> LinesOf(JsonObject m, int teamId) => Played(m) ? m["lines"][teamId.ToString(Invariant)].AsArray() : Enumerable.Empty<JsonNode>();
+        IEnumerable<JsonNode> LinesOf(JsonObject m, int teamId) => (IEnumerable<JsonNode>)m["lines"]?[teamId.ToString(Invariant)]?.AsArray() ?? Enumerable.Empty<JsonNode>();
 
         /// <summary>
         /// The players of the teams with their statistic over the given matches, highest first.

@@ -14,7 +14,7 @@ namespace MiveTra.Host
 {
     public static class Program
     {
-        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(400);
+        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(1000);
         static readonly TimeSpan Longest = TimeSpan.FromSeconds(20);
 
         public static int Main(string[] args)
@@ -105,7 +105,7 @@ namespace MiveTra.Host
             }
             catch (Exception ex)
             {
-                Console.WriteLine("error drawing the page: " + ex.Message);
+                Console.WriteLine("error drawing the page: " + ex);
             }
         }
     }

@@ -62,10 +62,10 @@ namespace MiveTra.Host
             {
                 case Label label:
                     var text = label.FormattedText?.ToString() ?? label.Text;
-                    if (!string.IsNullOrWhiteSpace(text)) yield return text;
+                    if (!string.IsNullOrWhiteSpace(text) && label.TextColor != Color.Transparent) yield return Bold(text, label.FontAttributes);
                     yield break;
                 case Button button:
-                    yield return "[" + button.Text + "]";
+                    yield return "[" + Bold(button.Text, button.FontAttributes) + "]";
                     yield break;
                 case Entry entry:
                     yield return "<" + Name(entry) + ": " + entry.Text + ">";
@@ -88,14 +88,16 @@ namespace MiveTra.Host
                     foreach (var item in carousel.ItemsSource ?? new object[0])
                     {
                         var view = Make(carousel.ItemTemplate, item, carousel);
-                        var mark = i == position ? "> " : "  ";
-                        foreach (var line in view == null ? new[] { item.ToString() } : Lines(view)) yield return mark + line;
+                        var itemLines = view == null ? new List<string> { item.ToString() } : Lines(view).ToList();
+                        if (i == position)
+                            foreach (var line in itemLines) yield return "> " + line;
+                        else if (itemLines.Count > 0)
+                            yield return "  " + itemLines[0] + " ...";
                         i++;
                     }
                     yield break;
                 case StackLayout stack when stack.Orientation == StackOrientation.Horizontal:
-                    var row = string.Join("  ", stack.Children.SelectMany(Lines));
-                    if (row.Length > 0) yield return row;
+                    foreach (var line in SideBySide(stack.Children.Select(c => Lines(c).ToList()).Where(c => c.Count > 0).ToList())) yield return line;
                     yield break;
                 case Grid grid:
                     foreach (var group in grid.Children.GroupBy(Grid.GetRow).OrderBy(g => g.Key))
@@ -116,6 +118,21 @@ namespace MiveTra.Host
                     yield break;
             }
         }
+
+        /// <summary>
+        /// Columns of lines set beside each other: line i holds each column's line i.
+        /// </summary>
+        static IEnumerable<string> SideBySide(List<List<string>> columns)
+        {
+            var rows = columns.Count == 0 ? 0 : columns.Max(c => c.Count);
+            for (var i = 0; i < rows; i++)
+            {
+                var width = columns.Select(c => c.Max(l => l.Length)).ToList();
+                yield return string.Join("  ", columns.Select((c, k) => (i < c.Count ? c[i] : "").PadRight(rows > 1 ? width[k] : 0))).TrimEnd();
+            }
+        }
+
+        static string Bold(string text, FontAttributes attributes) => attributes.HasFlag(FontAttributes.Bold) ? "*" + text + "*" : text;
 
         IEnumerable<string> ListLines(ListView list)
         {
@@ -196,7 +213,8 @@ namespace MiveTra.Host
             var all = Descendants(Top).ToList();
             return all.FirstOrDefault(e => e.StyleId == nameOrText)
                 ?? all.FirstOrDefault(e => TextOf(e) == nameOrText)
-                ?? all.FirstOrDefault(e => TextOf(e)?.StartsWith(nameOrText, StringComparison.OrdinalIgnoreCase) == true);
+                ?? all.FirstOrDefault(e => TextOf(e)?.StartsWith(nameOrText, StringComparison.OrdinalIgnoreCase) == true)
+                ?? all.FirstOrDefault(e => e.StyleId == null && e.GetType().Name == nameOrText);
         }
 
         /// <summary>

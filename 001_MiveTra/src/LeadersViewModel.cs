@@ -112,7 +112,7 @@ namespace MiveTra
                         // removed below; a non-numeric value throws and aborts the whole load.
                         if (fields.IndexOf("Percent") > 0 && Double.Parse(item.value) > 0) {
 
-                            var s = Double.Parse(item.value) * 100;
+                            var s = Math.Round(Double.Parse(item.value) * 100, 1);
 
                             item.value = s.ToString() + "%";
                         }

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using MiveTra.Droid;
 
-[assembly: ExportRenderer(typeof(CustomPicker), typeof(CustomPickerRenderer))]
+[assembly: ExportRenderer(typeof(MiveTra.CustomPicker), typeof(CustomPickerRenderer))]
 namespace MiveTra.Droid
 {
     public class CustomPickerRenderer : PickerRenderer

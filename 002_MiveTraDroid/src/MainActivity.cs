@@ -4,6 +4,8 @@ using Android.Content.PM;
 using Android.OS;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using MiveTra.Core.Messages;
+using MiveTra.Droid.Core.Droid.Helpers;
 
 namespace MiveTra.Droid
 {
@@ -28,6 +30,12 @@ namespace MiveTra.Droid
             Forms.Init(this, bundle);
             FFImageLoading.Forms.Platform.CachedImageRenderer.Init(true);
             CarouselView.FormsPlugin.Android.CarouselViewRenderer.Init();
+
+            // The alerts the app sends are shown as dialogs with their one button.
+            MessagingCenter.Subscribe<MessagingCenterAlert>(this, "message", alert =>
+                Device.BeginInvokeOnMainThread(() => AlertHelper.ShowDialogAsync(this, alert.Title, alert.Message, false, alert.Cancel)));
+            MessagingCenter.Subscribe<FileLoadErrorMessage>(this, nameof(FileLoadErrorMessage), message =>
+                Device.BeginInvokeOnMainThread(() => AlertHelper.ShowDialogAsync(this, "Error", message.Error.Message, false)));
 
             LoadApplication(new App());
             // Read only after LoadApplication, since the resource dictionary comes from App; a

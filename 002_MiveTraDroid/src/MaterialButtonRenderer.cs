@@ -5,6 +5,8 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 using MiveTra.Droid;
 using ButtonRenderer = Xamarin.Forms.Platform.Android.AppCompat.ButtonRenderer;
 
+[assembly: ExportRenderer(typeof(MiveTra.MaterialButton), typeof(MaterialButtonRenderer))]
+
 namespace MiveTra.Droid
 {
     public class MaterialButtonRenderer : ButtonRenderer
@@ -24,8 +26,8 @@ namespace MiveTra.Droid
             
             // Elevation is set on both the renderer and the native button so the shadow shows
             // whichever view draws it.
-            Android.Support.V4.View.ViewCompat.SetElevation(this, materialButton.Elevation);
-            Android.Support.V4.View.ViewCompat.SetElevation(Control, materialButton.Elevation);
+            AndroidX.Core.View.ViewCompat.SetElevation(this, materialButton.Elevation);
+            AndroidX.Core.View.ViewCompat.SetElevation(Control, materialButton.Elevation);
         }
 
         public override void Draw(Android.Graphics.Canvas canvas)
@@ -45,8 +47,8 @@ namespace MiveTra.Droid
             if (e.PropertyName == "Elevation")
             {
                 var materialButton = (MaterialButton)Element;
-                Android.Support.V4.View.ViewCompat.SetElevation(this, materialButton.Elevation);
-                Android.Support.V4.View.ViewCompat.SetElevation(Control, materialButton.Elevation);
+                AndroidX.Core.View.ViewCompat.SetElevation(this, materialButton.Elevation);
+                AndroidX.Core.View.ViewCompat.SetElevation(Control, materialButton.Elevation);
                 UpdateLayout();
             }
         }

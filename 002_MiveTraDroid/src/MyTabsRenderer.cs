@@ -1,9 +1,9 @@
 using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.OS;
-using Android.Support.Design.Widget;
-using Android.Support.V4.View;
-using Android.Support.V4.Widget;
+using Google.Android.Material.Tabs;
+using AndroidX.ViewPager.Widget;
+using AndroidX.Core.Widget;
 using Java.Lang;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android.AppCompat;
@@ -13,7 +13,7 @@ using View = Android.Views.View;
 using TabbedPageRenderer = Xamarin.Forms.Platform.Android.AppCompat.TabbedPageRenderer;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(MyTabs), typeof(MyTabsRenderer))]
+[assembly: ExportRenderer(typeof(MiveTra.ExtendedTab), typeof(MyTabsRenderer))]
 namespace MiveTra.Droid
 {
     public class MyTabsRenderer : TabbedPageRenderer

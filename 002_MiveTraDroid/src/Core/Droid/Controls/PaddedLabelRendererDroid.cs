@@ -3,11 +3,12 @@ using Android.Graphics;
 using Android.Text;
 using Android.Util;
 using Android.Views;
-using MiveTra.Core.Controls;
 using MiveTra.Droid.Core.Droid.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Size = Xamarin.Forms.Size;
+
+[assembly: ExportRenderer(typeof(MiveTra.PaddedLabel), typeof(MiveTra.Droid.Core.Droid.Controls.PaddedLabelRendererDroid))]
 
 namespace MiveTra.Droid.Core.Droid.Controls
 {

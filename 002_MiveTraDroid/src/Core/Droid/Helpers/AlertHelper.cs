@@ -12,7 +12,7 @@ namespace MiveTra.Droid.Core.Droid.Helpers
             var tcs = new TaskCompletionSource<string>();
 
             // The pattern match both checks the type and binds the activity used below.
-            if (!(parent is Android.Support.V7.App.AppCompatActivity activity))
+            if (!(parent is AndroidX.AppCompat.App.AppCompatActivity activity))
                 throw new System.InvalidOperationException("'parent' must derive from AppCompatActivity.");
 
             // The defaults are resolved here so each handler returns the same label the button

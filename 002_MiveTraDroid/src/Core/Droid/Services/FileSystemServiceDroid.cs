@@ -4,6 +4,8 @@ using MiveTra.Core.Services;
 using System.IO;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(MiveTra.Droid.Core.Droid.Services.FileSystemServiceDroid))]
+
 namespace MiveTra.Droid.Core.Droid.Services
 {
     public class FileSystemServiceDroid : IFileSystemService

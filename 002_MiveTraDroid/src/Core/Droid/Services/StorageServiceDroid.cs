@@ -4,6 +4,8 @@ using System.IO;
 using Android.App;
 using Application = Xamarin.Forms.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MiveTra.Droid.Core.Droid.Services.StorageServiceDroid))]
+
 namespace MiveTra.Droid.Core.Droid.Services
 {
     public class StorageServiceDroid : IStorageService

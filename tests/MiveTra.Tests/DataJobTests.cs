@@ -55,6 +55,7 @@ namespace MiveTra.Tests
             var vm = app.TopModel<LeadersViewModel>();
             Assert.Equal(new[] { "Points", "Rebounds", "Assists", "Steals", "Blocks", "Field Goal %", "Minutes" }, vm.LeadersDataList.Select(b => b.Title));
             Assert.All(vm.LeadersDataList, b => Assert.InRange(b.Leaders.Count, 1, 10));
+            Assert.Equal(10, vm.LeadersDataList[0].Leaders.Count);
             Assert.DoesNotContain(vm.LeadersDataList.SelectMany(b => b.Leaders), l => l.value == "0");
             Assert.Equal("93.1%", vm.LeadersDataList[5].Leaders[0].value);
             Assert.Equal("78:48", vm.LeadersDataList[6].Leaders[0].value);

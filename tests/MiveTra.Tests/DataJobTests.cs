@@ -20,6 +20,24 @@ namespace MiveTra.Tests
         }
 
         [Fact]
+        public void StandingsFillOnAFirstLoadWithNoCompetitionStored()
+        {
+            AppHarness.StartPlatform();
+            GlobalVariables.ShowSchedule = false;
+            try
+            {
+                var app = AppHarness.Start();
+                var vm = app.TopModel<StandingsViewModel>();
+                Assert.Equal(4, vm.StandingsList.Count);
+                Assert.Equal("101", Settings.CurrentComp);
+            }
+            finally
+            {
+                GlobalVariables.ShowSchedule = true;
+            }
+        }
+
+        [Fact]
         public void TeamsListTheCompetitionsTeamsInOrder()
         {
             var app = AppHarness.Start();

@@ -205,9 +205,10 @@ namespace MiveTra.FeedServer
             var rows = teamIds.Select(id =>
             {
                 var games = played.Where(m => TeamOf(m, "home") == id || TeamOf(m, "away") == id).ToList();
+                int Against(JsonObject m) => Score(m, TeamOf(m, "home") == id ? TeamOf(m, "away").Value : TeamOf(m, "home").Value);
                 var scored = games.Sum(m => Score(m, id));
-                var conceded = games.Sum(m => Score(m, TeamOf(m, "home") == id ? TeamOf(m, "away").Value : TeamOf(m, "home").Value));
-                var results = games.Select(m => Score(m, id) > Score(m, TeamOf(m, "home") == id ? TeamOf(m, "away").Value : TeamOf(m, "home").Value) ? "W" : "L").ToList();
+                var conceded = games.Sum(Against);
+                var results = games.Select(m => Score(m, id) > Against(m) ? "W" : "L").ToList();
                 var won = results.Count(r => r == "W");
                 var team = Team(id);
                 return new JsonObject

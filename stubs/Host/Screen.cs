@@ -125,9 +125,9 @@ namespace MiveTra.Host
         static IEnumerable<string> SideBySide(List<List<string>> columns)
         {
             var rows = columns.Count == 0 ? 0 : columns.Max(c => c.Count);
+            var width = columns.Select(c => c.Max(l => l.Length)).ToList();
             for (var i = 0; i < rows; i++)
             {
-                var width = columns.Select(c => c.Max(l => l.Length)).ToList();
                 yield return string.Join("  ", columns.Select((c, k) => (i < c.Count ? c[i] : "").PadRight(rows > 1 ? width[k] : 0))).TrimEnd();
             }
         }

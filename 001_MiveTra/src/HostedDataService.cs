@@ -70,7 +70,7 @@ namespace MiveTra
 			// pool, phase, round or match type reads a separate entry instead of stale data.
 			var competition = BlobCache.UserAccount.GetOrFetchObject("competition_standings_" + Settings.CurrentComp + "_" + Settings.CurrentPool + "_" + Settings.CurrentPhase + "_" + Settings.CurrentRound + "_" + Settings.CurrentMatchType, async () =>
 			{
-				var parameters = "phaseName=" + Settings.CurrentPhase + "&poolNumber=" + Settings.CurrentPool;
+				var parameters = "phaseName=" + Settings.CurrentPhase + "&matchType=" + Settings.CurrentMatchType + "&poolNumber=" + Settings.CurrentPool;
 				var data = await ExecuteRequestOnClient<StandingsObject>(forceRefresh, "standings", parameters);
 				return data ?? new StandingsObject();
 			}, DateTimeOffset.Now.AddMinutes(10));

@@ -101,7 +101,18 @@ namespace MiveTra.FeedServer
             return null;
         }
 
-        static string Pick(NameValueCollection q, string key, JsonNode current) => string.IsNullOrEmpty(q[key]) ? (string)current : q[key];
+        /// <summary>
+        /// The asked phase, match type and pool; one not asked, or one the competition does not
+        /// have, is the competition's current one.
+        /// </summary>
+        static (string phase, string matchType, string pool) Selection(JsonObject comp, NameValueCollection q)
+        {
+            var current = comp["current"];
+            string Pick(string key, IEnumerable<JsonNode> known, JsonNode now) => known.Select(S).Contains(q[key]) ? q[key] : S(now);
+            return (Pick("phaseName", comp["phases"].AsArray(), current["phase"]),
+                Pick("matchType", comp["matchTypes"].AsArray().Select(m => m["matchType"]), current["matchType"]),
+                Pick("poolNumber", comp["pools"].AsArray().Select(p => p["poolId"]), current["pool"]));
+        }
 
         JsonObject FilterLists() => new JsonObject
         {
@@ -164,44 +175,42 @@ namespace MiveTra.FeedServer
         JsonNode Schedule(JsonObject comp, NameValueCollection q)
         {
             var current = comp["current"];
-            var phase = Pick(q, "phaseName", current["phase"]);
-            var matchType = Pick(q, "matchType", current["matchType"]);
-            var pool = Pick(q, "poolNumber", current["pool"]);
-            var dateFilter = q["dateFilter"] ?? "";
+            var (phase, matchType, pool) = Selection(comp, q);
             var filtered = MatchesOf(comp).Where(m => S(m["phase"]) == phase && S(m["matchType"]) == matchType && S(m["pool"]) == pool).ToList();
-            // With no known round asked for (the app sends "0" after a filter change), the current
-            // round, or else the first round this selection plays in.
-            var rounds = comp["rounds"].AsArray().Select(r => S(r["number"])).ToList();
-            var round = rounds.Contains(q["roundNumber"]) ? q["roundNumber"]
-                : filtered.Any(m => S(m["round"]) == S(current["round"])) ? S(current["round"])
-                : rounds.FirstOrDefault(r => filtered.Any(m => S(m["round"]) == r)) ?? S(current["round"]);
+            // The rounds this selection plays in. With none of them asked for (the app sends "0"
+            // after a filter change), the current round if it is one of them, else the first.
+            var rounds = comp["rounds"].AsArray().Where(r => filtered.Any(m => S(m["round"]) == S(r["number"]))).ToList();
+            var numbers = rounds.Select(r => S(r["number"])).ToList();
+            var round = numbers.Contains(q["roundNumber"]) ? q["roundNumber"]
+                : numbers.Contains(S(current["round"])) ? S(current["round"])
+                : numbers.FirstOrDefault() ?? S(current["round"]);
             var selection = filtered.Where(m => S(m["round"]) == round).ToList();
-            var shown = selection.Where(m => dateFilter == "" || S(m["date"]) == dateFilter);
+            // One date of the selection is shown: the asked one where the selection has it, else
+            // its first.
+            var dates = selection.Select(m => S(m["date"])).Distinct().OrderBy(d => d).ToList();
+            var date = dates.Contains(q["dateFilter"]) ? q["dateFilter"] : dates.FirstOrDefault() ?? "";
             var answer = new JsonObject
             {
                 ["current_roundNumber"] = round,
-                ["roundDetails"] = comp["rounds"].DeepClone(),
-                ["dates"] = new JsonArray(selection.Select(m => S(m["date"])).Distinct().OrderBy(d => d).Select(d => (JsonNode)d).ToArray()),
-                ["dateFilter"] = dateFilter,
-                ["matches"] = new JsonArray(shown.OrderBy(m => S(m["date"])).Select(m => (JsonNode)MatchJson(m)).ToArray())
+                ["roundDetails"] = new JsonArray(rounds.Select(r => r.DeepClone()).ToArray()),
+                ["dates"] = new JsonArray(dates.Select(d => (JsonNode)d).ToArray()),
+                ["dateFilter"] = date,
+                ["matches"] = new JsonArray(selection.Where(m => S(m["date"]) == date).Select(m => (JsonNode)MatchJson(m)).ToArray())
             };
             AddFilters(answer, comp, phase, matchType, pool);
             return answer;
         }
 
         /// <summary>
-        /// The table of a phase and pool from its completed matches of the competition's current
-        /// match type: two points a win, one a loss,
-        /// ordered by points, then difference, then points scored; last5 is newest first.
+        /// The table of a phase, match type and pool from its completed matches: two points a win,
+        /// one a loss, ordered by points, then difference, then points scored; last5 is newest first.
         /// </summary>
         JsonNode Standings(JsonObject comp, NameValueCollection q)
         {
-            var current = comp["current"];
-            var phase = Pick(q, "phaseName", current["phase"]);
-            var pool = Pick(q, "poolNumber", current["pool"]);
+            var (phase, matchType, pool) = Selection(comp, q);
             var poolNode = comp["pools"].AsArray().FirstOrDefault(p => S(p["poolId"]) == pool);
             var teamIds = poolNode == null ? new int[0] : poolNode["teams"].AsArray().Select(t => (int)t).ToArray();
-            var played = MatchesOf(comp).Where(m => S(m["status"]) == "COMPLETE" && S(m["phase"]) == phase && S(m["pool"]) == pool && S(m["matchType"]) == S(current["matchType"])).OrderByDescending(m => S(m["date"])).ToList();
+            var played = MatchesOf(comp).Where(m => S(m["status"]) == "COMPLETE" && S(m["phase"]) == phase && S(m["pool"]) == pool && S(m["matchType"]) == matchType).OrderByDescending(m => S(m["date"])).ToList();
             var rows = teamIds.Select(id =>
             {
                 var games = played.Where(m => TeamOf(m, "home") == id || TeamOf(m, "away") == id).ToList();
@@ -230,7 +239,7 @@ namespace MiveTra.FeedServer
                 ["standings"] = new JsonArray(rows.Select(r => (JsonNode)r).ToArray()),
                 ["fieldOrder"] = new JsonArray(StandingFields.Select(f => (JsonNode)f).ToArray())
             };
-            AddFilters(answer, comp, phase, S(current["matchType"]), pool);
+            AddFilters(answer, comp, phase, matchType, pool);
             return answer;
         }
 

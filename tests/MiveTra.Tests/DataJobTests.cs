@@ -17,6 +17,9 @@ namespace MiveTra.Tests
             Assert.Equal(new[] { "matchesPlayed", "matchesWon", "matchesLost", "pointsFor", "pointsAgainst", "points", "last5" }, vm.FieldList);
             Assert.Contains("#  Teams  *P*  *W*  *L*  *PF*  *PA*  *PTS*  *Last 5*", app.Render());
             Assert.Contains("Harbour Hawks  2  1  1  157  151  3  WL", app.Render());
+
+            app.Do("tap Friendly");
+            Assert.Equal(new[] { "Riverside Rams", "Harbour Hawks" }, vm.StandingsList.Take(2).Select(s => s.teamNameInternational));
         }
 
         [Fact]
@@ -89,14 +92,14 @@ namespace MiveTra.Tests
             app.Do("tab News");
             var vm = app.TopModel<FeedViewModel>();
             app.WaitFor(() => vm.FeedItems.Count > 0);
-            Assert.Equal(new[] { "Winter Cup semi finals", "Round 2 top plays", "Hawks edge Rockets in overtime" }, vm.VideoFeedItems.Select(v => v.Title));
+            Assert.Equal(new[] { "Winter Cup semi finals", "Round 2 top plays", "Rockets beat Hawks in overtime" }, vm.VideoFeedItems.Select(v => v.Title));
             Assert.Equal("mvt0003", vm.VideoFeedItems[0].Link);
             Assert.Equal(new[] { "Hawks and Rams meet in round 3", "Winter Cup final set", "Rockets v Rams postponed" }, vm.FeedItems.Select(n => n.Title));
             Assert.Equal("https://news.example/img/cup.jpg", vm.FeedItems[1].Image);
 
             app.Do("tap NewsListView 1");
             Assert.IsType<NewsDetailPage>(app.Screen.Top);
-            Assert.Contains("Rockets and Hawks will meet in the final.", app.Render());
+            Assert.Contains("Suns and Eagles will meet in the final.", app.Render());
             app.Do("back");
             app.Do("tap VideoListView 2");
             Assert.IsType<VideoDetailPage>(app.Screen.Top);

@@ -64,7 +64,8 @@ namespace MiveTra.Tests
         public void PreviewShowsBothTeamsLeadersPerField()
         {
             var app = AppHarness.Start();
-            app.Do("tap matchesListView 1");
+            app.Do("pick DatePicker 1");
+            app.Do("tap matchesListView 0");
             var vm = app.TopModel<MatchPreviewViewModel>();
             Assert.Equal(new[] { "Points", "Rebounds", "Assists" }, vm.LeadersData.Select(b => b.Title));
             Assert.All(vm.LeadersData, b => Assert.Equal(5, b.Leaders.Count));

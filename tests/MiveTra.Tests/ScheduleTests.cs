@@ -25,22 +25,27 @@ namespace MiveTra.Tests
             Assert.Equal(new[] { "48", "67" }, live.competitors.Select(c => c.scoreString));
             Assert.Equal("Round 3", vm.CurrentRound);
 
+            // A picked date the next round does not play on gives way to that round's first date.
+            app.Do("pick DatePicker 1");
+            Assert.Equal(new[] { 1006 }, vm.MatchList.Select(m => m.matchId));
             app.Do("tap NextRound");
             Assert.Equal("Round 4", vm.CurrentRound);
             Assert.False(vm.ShowNextRound);
+            Assert.Equal("2026-12-20", Settings.CurrentDate);
+            Assert.Equal(new[] { 1008, 1009 }, vm.MatchList.Select(m => m.matchId));
             Assert.Equal("BYE", vm.MatchList.Single(m => m.matchId == 1009).competitors[1].teamName);
+            app.Do("pick DatePicker 1");
             Assert.Equal("TBD", vm.MatchList.Single(m => m.matchId == 1010).competitors[1].teamName);
 
             app.Do("tap PreviousRound");
             app.Do("tap PreviousRound");
-            var postponed = vm.MatchList.Single(m => m.matchId == 1004);
-            Assert.True(postponed.IsPostponed);
-            Assert.Equal("Postponed", postponed.postponedStatus);
             Assert.Equal(new[] { "80", "44" }, vm.MatchList.Single(m => m.matchId == 1003).competitors.Select(c => c.scoreString));
 
             app.Do("pick DatePicker 1");
             Assert.Equal("2026-12-06", Settings.CurrentDate);
-            Assert.Equal(new[] { 1004 }, vm.MatchList.Select(m => m.matchId));
+            var postponed = vm.MatchList.Single(m => m.matchId == 1004);
+            Assert.True(postponed.IsPostponed);
+            Assert.Equal("Postponed", postponed.postponedStatus);
         }
 
         [Fact]
@@ -48,19 +53,29 @@ namespace MiveTra.Tests
         {
             var app = AppHarness.Start();
             var vm = app.TopModel<ScheduleViewModel>();
+            // Friendlies are played in round 1 only, so no round arrows lead to an empty selection.
             app.Do("tap Friendly");
-            Assert.Equal(new[] { 1012, 1013 }, vm.MatchList.Select(m => m.matchId));
+            Assert.Equal(new[] { 1012 }, vm.MatchList.Select(m => m.matchId));
             Assert.Equal("Cancelled", vm.MatchList[0].postponedStatus);
+            Assert.False(vm.HasRounds);
 
             app.Do("tap Pool B");
             Assert.Equal(new[] { 2003 }, vm.MatchList.Select(m => m.matchId));
 
             app.Do("pick CompetitionPicker 1");
             Assert.Equal("102", Settings.CurrentComp);
-            Assert.Equal("Semi Finals", vm.CurrentRound);
             Assert.Equal(new[] { 3001, 3002 }, vm.MatchList.Select(m => m.matchId));
+            Assert.False(vm.HasRounds);
+            app.Do("tap Final");
+            Assert.Equal(new[] { 3003 }, vm.MatchList.Select(m => m.matchId));
+
+            // Teams changes the competition but keeps the cup's phase, which the league does not have.
             app.Do("tab Teams");
             Assert.Equal(4, app.TopModel<TeamsViewModel>().Teams.Count);
+            app.Do("pick CompetitionPicker 0");
+            app.Do("tab Schedule");
+            Assert.Equal(new[] { 1005 }, vm.MatchList.Select(m => m.matchId));
+            Assert.Equal("", app.Alerts.ToString());
         }
 
         [Fact]

@@ -234,7 +234,7 @@ namespace MiveTra
 						DateList.ReplaceRange(dates);
 						DateSelectedIndex = index;
 					}
-					if (!SameComp || DateList.Count != matchList.dates.Count)
+					if (!SameComp || !DateList.SequenceEqual(dates))
 					{
 						var dateListCount = DateList.Count();
 						// New dates are appended before the old ones are removed, so the list is
@@ -244,8 +244,8 @@ namespace MiveTra
 						{
 							DateList.RemoveAt(0);
 						}
-						DateSelectedIndex = index;
 					}
+					DateSelectedIndex = index;
 					HasDates = matchList.dates.Count > 1;
 				}
 				// Lists are refreshed only when the JSON of the matches changed, so an unchanged

@@ -75,6 +75,21 @@ namespace MiveTra.Tests
             app.Do("pick CompetitionPicker 0");
             app.Do("tab Schedule");
             Assert.Equal(new[] { 1005 }, vm.MatchList.Select(m => m.matchId));
+
+            // After a competition pick on Schedule, each answer's own dates are offered and selected.
+            app.Do("pick CompetitionPicker 1");
+            app.Do("pick CompetitionPicker 0");
+            app.Do("pick DatePicker 1");
+            app.Do("tap Pool A");
+            Assert.Equal("Sun, 13 December 2026", vm.DateList[vm.DateSelectedIndex]);
+            app.Do("tap >");
+            Assert.Equal("Sun, 20 December 2026", vm.DateList[vm.DateSelectedIndex]);
+            app.Do("pick DatePicker 1");
+            Assert.Equal(new[] { 1010 }, vm.MatchList.Select(m => m.matchId));
+            app.Do("tap Friendly");
+            Assert.Equal("Sun, 29 November 2026", vm.DateList[vm.DateSelectedIndex]);
+            app.Do("pick DatePicker 1");
+            Assert.Equal("Mon, 30 November 2026", vm.DateList[vm.DateSelectedIndex]);
             Assert.Equal("", app.Alerts.ToString());
         }
 

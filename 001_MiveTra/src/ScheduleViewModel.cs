@@ -232,7 +232,6 @@ namespace MiveTra
 					{
 						DateList.Clear();
 						DateList.ReplaceRange(dates);
-						DateSelectedIndex = index;
 					}
 					if (!SameComp || !DateList.SequenceEqual(dates))
 					{

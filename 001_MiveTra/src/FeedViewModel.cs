@@ -80,16 +80,20 @@ namespace MiveTra
 
         public async Task<string> ReturnFeed(string rssFeed)
         {
-            // With no connection this returns an empty string, and GetFeed will cache that empty
-            // result like any other.
+            // With no connection this throws, so GetFeed caches nothing and the next load fetches
+            // again.
             string data = "";
             if (CrossConnectivity.Current.IsConnected)
             {
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
                 // TryAddWithoutValidation stores the header without the strict format check that
                 // Add would run on it.
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", "Mozilla/5.0 (Windows NT 6.2; WOW64; rv:19.0) Gecko/20100101 Firefox/19.0");
                 data = await httpClient.GetStringAsync(rssFeed);
+            }
+            else
+            {
+                throw new HttpRequestException("No connection");
             }
             return data;
         }

@@ -368,8 +368,7 @@ namespace MiveTra
 
 		/// <summary>
 		/// Performs a network call only when a refresh is asked for and the device is online;
-		/// otherwise returns default(T), which callers turn into an empty object that the cache
-		/// then stores for its full lifetime.
+		/// otherwise throws, so the cache stores nothing and a later refresh fetches.
 		/// </summary>
 		private async Task<T> ExecuteRequestOnClient<T>(bool forceRefresh, string route, string parameters = null)
 		{
@@ -388,7 +387,7 @@ namespace MiveTra
 
 				return item;
 			}
-			return default(T);
+			throw new HttpRequestException("No refresh asked or no connection");
 		}
 
 		public List<string> GetFilterComps(Core.FilterLists filter)

@@ -1,6 +1,7 @@
 using MiveTra.Core.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -110,14 +111,15 @@ namespace MiveTra
                     {
                         // Only values above zero are rewritten, so "0" stays unchanged and is
                         // removed below; a non-numeric value throws and aborts the whole load.
-                        if (fields.IndexOf("Percent") > 0 && Double.Parse(item.value) > 0) {
+                        // The feed writes decimals with a dot whatever the device's culture.
+                        if (fields.IndexOf("Percent") > 0 && Double.Parse(item.value, CultureInfo.InvariantCulture) > 0) {
 
-                            var s = Math.Round(Double.Parse(item.value) * 100, 1);
+                            var s = Math.Round(Double.Parse(item.value, CultureInfo.InvariantCulture) * 100, 1);
 
                             item.value = s.ToString() + "%";
                         }
 
-                        if (fields.IndexOf("Minute") > 0 && Double.Parse(item.value) > 0) {
+                        if (fields.IndexOf("Minute") > 0 && Double.Parse(item.value, CultureInfo.InvariantCulture) > 0) {
 
                             item.value = item.value.Replace(".", ":");
                         }
@@ -196,7 +198,7 @@ namespace MiveTra
                     {
                         //If so save the new selected
                         Settings.CurrentComp = CompList[compSelectedIndex].competitionId.ToString();
-                        CurrentCompName = CompList[compSelectedIndex].competitionId.ToString();
+                        CurrentCompName = CompList[compSelectedIndex].name;
 
                         //And Reset all the things that need resetting to load new Comp Data
                         ClearCurrents();

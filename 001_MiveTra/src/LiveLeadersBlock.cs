@@ -20,7 +20,7 @@ namespace MiveTra
 		
 		public string TitleText
 		{
-			get {return GetValue(TitleTextProperty).ToString();}
+			get {return (string)GetValue(TitleTextProperty);}
 			set { SetValue(TitleTextProperty, value); }
 		}
 		public static readonly BindableProperty TitleTextProperty = BindableProperty.Create (

@@ -22,8 +22,7 @@ namespace MiveTra
                 propertyChanged: TitleTextPropertyChanged);
 		public string TitleText
 		{
-            // Assign strings, not null, because this getter calls ToString on the stored value.
-            get { return GetValue(TitleTextProperty).ToString(); }
+            get { return (string)GetValue(TitleTextProperty); }
             set { SetValue(TitleTextProperty, value); }
 		}
 
@@ -55,14 +54,17 @@ namespace MiveTra
         private static void TextColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var view = (SelectorLabel)bindable;
+            // An active label keeps its focus look; the new TextColor shows when it turns inactive.
+            if (view.IsActive)
+                return;
             var titleLabel = view.FindByName<Label>("title");
             var topLine = view.FindByName<BoxView>("topLine");
             var leftLine = view.FindByName<BoxView>("leftLine");
             var rightLine = view.FindByName<BoxView>("rightLine");
             var bottomLine = view.FindByName<BoxView>("bottomLine");
 
-            // Any TextColor change applies the inactive look and clears bold, using the BGColor
-            // held at that moment. So set BGColor before TextColor.
+            // A TextColor change on an inactive label applies the inactive look and clears bold,
+            // using the BGColor held at that moment. So set BGColor before TextColor.
             titleLabel.TextColor = view.TextColor;
             titleLabel.FontAttributes = FontAttributes.None;
             topLine.Color = view.BGColor;

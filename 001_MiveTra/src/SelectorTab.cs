@@ -14,9 +14,7 @@ namespace MiveTra
 
 		public string TitleText
 		{
-			// The default is "", so this getter only returns null-safe text until null is set
-			// explicitly.
-			get {return GetValue(TitleTextProperty).ToString();}
+			get {return (string)GetValue(TitleTextProperty);}
 			set { SetValue(TitleTextProperty, value); }
 		}
 		public static readonly BindableProperty TitleTextProperty = BindableProperty.Create (
@@ -29,12 +27,12 @@ namespace MiveTra
 			propertyChanged: TitleTextPropertyChanged
 		);
 		/// <summary>
-		/// newValue is dereferenced without a check, so setting TitleText to null throws here.
+		/// A null TitleText clears the title.
 		/// </summary>
 		private static void TitleTextPropertyChanged (BindableObject bindable, object oldValue, object newValue)
 		{
 			var control = (SelectorTab)bindable;
-			control.FindByName<Label> ("title").Text = newValue.ToString();
+			control.FindByName<Label> ("title").Text = newValue?.ToString();
 		}
 
 
@@ -113,11 +111,14 @@ namespace MiveTra
 		);
 		/// <summary>
 		/// Sets the visible background and hides the arrow. Assigning BGColor again with the same
-		/// value raises no second change, so this does not recurse.
+		/// value raises no second change, so this does not recurse. An active tab keeps its focus
+		/// look; the new BGColor shows when it turns inactive.
 		/// </summary>
 		private static void BackgroundColorPropertyChanged (BindableObject bindable, object oldValue, object newValue)
 		{
 			var control = (SelectorTab)bindable;
+			if (control.IsActive)
+				return;
 			Label arrow = control.FindByName<Label> ("arrow");
 
 			control.BackgroundColor = (Color)newValue;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
 using MiveTra.Core.Converters;
 using MiveTra.Core.Services;
 using MiveTra.Host;
@@ -119,6 +121,16 @@ namespace MiveTra.Tests
             Assert.Equal(1, hs.GetFilterCompsSelected(filter, "102"));
             Assert.Equal(0, hs.GetFilterCompsSelected(filter, "999"));
             Assert.Throws<FormatException>(() => hs.GetFilterCompsSelected(filter, ""));
+        }
+
+        [Fact]
+        public void StandingsAskedWithoutRefreshAreNotStoredSoARefreshFetches()
+        {
+            AppHarness.StartPlatform();
+            DependencyService.Register<IAppConfigService, AppConfigService>();
+            var hs = new HostedDataService();
+            Assert.ThrowsAny<HttpRequestException>(() => Task.Run(() => hs.GetStandings()).GetAwaiter().GetResult());
+            Assert.Equal(4, Task.Run(() => hs.GetStandings(true)).Result.standings.Count);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Xamarin.Forms;
 using Xunit;
@@ -83,6 +84,12 @@ namespace MiveTra.Tests
             Assert.Equal(0, vm.Position);
             app.Do("swipe LeadersCarousel 6");
             Assert.Contains("> Alex Archer  Harbour Hawks  *78:48*", app.Render());
+
+            // The feed writes decimals with a dot, also for a device whose culture uses a comma.
+            var german = AppHarness.Start();
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            german.Do("tab Leaders");
+            Assert.Equal("93,1%", german.TopModel<LeadersViewModel>().LeadersDataList[5].Leaders[0].value);
         }
 
         [Fact]

@@ -14,8 +14,8 @@ namespace MiveTra.Core.Converters
             if (code == null)
                 return null;
 
-            // Lower-casing gives one resource name per code, e.g. "GB" becomes "flag_gb".
-            code = code.ToLower();
+            // Lower-casing, the same in every culture, gives one resource name per code, e.g. "GB" becomes "flag_gb".
+            code = code.ToLowerInvariant();
 
             return $"flag_{code}";
         }

@@ -17,13 +17,13 @@ namespace MiveTra.Core.Helpers
 
 		public List<string> ProvideValue(IServiceProvider serviceProvider)
 		{
-			// Platforms other than iOS and Android fall through to Default.
+			// Platforms other than iOS and Android, and a platform with no class of its own, get Default.
 			switch (Device.RuntimePlatform)
 			{
 				case Device.iOS:
-					return new List<string>() { OniOS };
+					return new List<string>() { OniOS ?? Default };
 				case Device.Android:
-					return new List<string>() { OnAndroid };
+					return new List<string>() { OnAndroid ?? Default };
 			}
 			return new List<string>() { Default };
 		}

@@ -16,7 +16,7 @@ namespace MiveTra.Droid.Core.Droid.Controls
 
         /// <summary>
         /// The dialog is shown as soon as it is constructed; a null handler becomes a no-op so a
-        /// tap simply closes the dialog.
+        /// tap simply closes the dialog. Closing it with Back or a tap outside runs cancelHandler.
         /// </summary>
         public CustomAlertDialog(Activity activity, string title, string message, bool withCancel = true, EventHandler<DialogClickEventArgs> okHandler = null, EventHandler<DialogClickEventArgs> cancelHandler = null, string okTitle = null, string cancelTitle = null)
         {
@@ -28,6 +28,7 @@ namespace MiveTra.Droid.Core.Droid.Controls
                 Alert.SetNegativeButton(cancelTitle ?? "Cancel", cancelHandler ?? delegate { });
 
             Dialog = Alert.Create();
+            Dialog.CancelEvent += (sender, args) => cancelHandler?.Invoke(sender, new DialogClickEventArgs((int)DialogButtonType.Negative));
             Dialog.Show();
         }
 

@@ -30,7 +30,7 @@ namespace MiveTra.Droid.Core.Droid.Helpers
                 tcs.TrySetResult(cancel);
             }, ok, cancel).ShowDialog();
 
-            // This task never completes if the dialog is dismissed without pressing a button.
+            // Dismissing the dialog with Back or a tap outside completes this task as cancel.
             return tcs.Task;
         }
     }

@@ -17,8 +17,8 @@ namespace MiveTra.Droid.Core.Droid.Services
 
             try
             {
-                // The opened stream is never disposed; the method only tests for existence.
-                assetsMgr.Open( filePath );
+                // The method only tests for existence, so the opened stream is closed at once.
+                assetsMgr.Open( filePath ).Dispose();
                 return true;
             }
             catch ( Java.IO.FileNotFoundException )

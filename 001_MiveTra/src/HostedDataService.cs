@@ -38,10 +38,11 @@ namespace MiveTra
 			};
 
 			// No timeout is set here, so this client keeps the HttpClient default instead of the
-			// 30 seconds used for the main client.
+			// 30 seconds used for the main client. With no live URL set it has no base address, and
+			// only the live requests fail.
 			liveClient = new HttpClient(new CustomHttpClientHandler())
 			{
-				BaseAddress = new Uri(app.Config.DataFeedSettings.LiveUrl ?? ""),
+				BaseAddress = string.IsNullOrEmpty(app.Config.DataFeedSettings.LiveUrl) ? null : new Uri(app.Config.DataFeedSettings.LiveUrl),
 			};
 			liveClient.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", "Mozilla/5.0 (Windows NT 6.2; WOW64; rv:19.0) Gecko/20100101 Firefox/19.0");
 

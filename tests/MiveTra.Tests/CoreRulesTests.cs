@@ -124,10 +124,11 @@ namespace MiveTra.Tests
         }
 
         [Fact]
-        public void StandingsAskedWithoutRefreshAreNotStoredSoARefreshFetches()
+        public void StandingsNeedNoLiveUrlAndAreNotStoredWhenAskedWithoutRefresh()
         {
             AppHarness.StartPlatform();
             DependencyService.Register<IAppConfigService, AppConfigService>();
+            DependencyService.Get<IAppConfigService>().Config.DataFeedSettings.LiveUrl = null;
             var hs = new HostedDataService();
             Assert.ThrowsAny<HttpRequestException>(() => Task.Run(() => hs.GetStandings()).GetAwaiter().GetResult());
             Assert.Equal(4, Task.Run(() => hs.GetStandings(true)).Result.standings.Count);

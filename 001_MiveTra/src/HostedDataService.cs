@@ -29,7 +29,7 @@ namespace MiveTra
 			if (Settings.CurrentComp.Length > 0)
 			{
 				path = "competition/" + Settings.CurrentComp + "/";
-			};
+			}
             
 			client = new HttpClient(new CustomHttpClientHandler())
 			{
@@ -69,14 +69,14 @@ namespace MiveTra
 		{
 			// The cache key holds every setting the request depends on, so changing competition,
 			// pool, phase, round or match type reads a separate entry instead of stale data.
-			var competition = BlobCache.UserAccount.GetOrFetchObject("competition_standings_" + Settings.CurrentComp + "_" + Settings.CurrentPool + "_" + Settings.CurrentPhase + "_" + Settings.CurrentRound + "_" + Settings.CurrentMatchType, async () =>
+			var standings = BlobCache.UserAccount.GetOrFetchObject("competition_standings_" + Settings.CurrentComp + "_" + Settings.CurrentPool + "_" + Settings.CurrentPhase + "_" + Settings.CurrentRound + "_" + Settings.CurrentMatchType, async () =>
 			{
 				var parameters = "phaseName=" + Settings.CurrentPhase + "&matchType=" + Settings.CurrentMatchType + "&poolNumber=" + Settings.CurrentPool;
 				var data = await ExecuteRequestOnClient<StandingsObject>(forceRefresh, "standings", parameters);
 				return data ?? new StandingsObject();
 			}, DateTimeOffset.Now.AddMinutes(10));
 
-			return await competition;
+			return await standings;
 		}
 
 		public async Task<Roster> GetRoster(string teamId, bool forceRefresh = false)
@@ -94,7 +94,7 @@ namespace MiveTra
 		{
 			// The date is part of the key because it adds a dateFilter parameter; an empty date
 			// gives a key ending in "_" and no filter.
-			var competition = BlobCache.UserAccount.GetOrFetchObject("competition_matches_" + Settings.CurrentComp + "_" + Settings.CurrentPool + "_" + Settings.CurrentPhase + "_" + Settings.CurrentRound + "_" + Settings.CurrentMatchType + "_" + Settings.CurrentDate, async () =>
+			var matches = BlobCache.UserAccount.GetOrFetchObject("competition_matches_" + Settings.CurrentComp + "_" + Settings.CurrentPool + "_" + Settings.CurrentPhase + "_" + Settings.CurrentRound + "_" + Settings.CurrentMatchType + "_" + Settings.CurrentDate, async () =>
 			{
 				var parameters = "roundNumber=" + Settings.CurrentRound + "&phaseName=" + Settings.CurrentPhase + "&matchType=" + Settings.CurrentMatchType + "&poolNumber=" + Settings.CurrentPool;
 				if (Settings.CurrentDate != "")
@@ -105,12 +105,12 @@ namespace MiveTra
 				return data ?? new Matches();
 			}, DateTimeOffset.Now.AddMinutes(1));
 
-			return await competition;
+			return await matches;
 		}
 
 		public async Task<ObservableRangeCollection<OtherMatches>> GetOtherMatches(bool forceRefresh = false)
 		{
-			var competition = BlobCache.UserAccount.GetOrFetchObject("other_matches_" + Settings.CurrentComp, async () =>
+			var otherMatches = BlobCache.UserAccount.GetOrFetchObject("other_matches_" + Settings.CurrentComp, async () =>
 			{
 				var otherMatchesObject = new ObservableRangeCollection<OtherMatches>();
 				if (forceRefresh && CrossConnectivity.Current.IsConnected)
@@ -120,9 +120,7 @@ namespace MiveTra
 
 						string otherMatchesString = await liveClient.GetStringAsync("competition/" + Settings.CurrentComp + ".json");
 
-						var json = otherMatchesString;
-
-						otherMatchesObject = await Task.Run(() => JsonConvert.DeserializeObject<ObservableRangeCollection<OtherMatches>>(json, jsonHandler));
+						otherMatchesObject = await Task.Run(() => JsonConvert.DeserializeObject<ObservableRangeCollection<OtherMatches>>(otherMatchesString, jsonHandler));
 
 					}
 					catch(Exception ex)
@@ -138,12 +136,12 @@ namespace MiveTra
 
 				return otherMatchesObject;
 			}, DateTimeOffset.Now.AddMinutes(1));
-			return await competition;
+			return await otherMatches;
 		}
 
 		public async Task<MatchPreview> GetMatchPreview(string matchId, bool forceRefresh = false)
 		{
-			var rosterObject = BlobCache.UserAccount.GetOrFetchObject("match_preview_" + matchId, async () =>
+			var preview = BlobCache.UserAccount.GetOrFetchObject("match_preview_" + matchId, async () =>
 			{
 				var data = await ExecuteRequestOnClient<MatchPreview>(forceRefresh, $"match/{matchId}/preview");
 				var clean = data ?? new MatchPreview();
@@ -158,12 +156,12 @@ namespace MiveTra
 				return clean;
 			}, DateTimeOffset.Now.AddMinutes(60));
 
-			return await rosterObject;
+			return await preview;
 		}
 
 		public async Task<MatchSummary> GetMatchSummary(string matchId, bool forceRefresh = false)
 		{
-			var rosterObject = BlobCache.UserAccount.GetOrFetchObject("match_summary_" + matchId, async () =>
+			var summary = BlobCache.UserAccount.GetOrFetchObject("match_summary_" + matchId, async () =>
 			{
 				var data = await ExecuteRequestOnClient<MatchSummary>(forceRefresh, $"match/{matchId}/summary");
 				var clean = data ?? new MatchSummary();
@@ -176,12 +174,12 @@ namespace MiveTra
 				return clean;
 			}, DateTimeOffset.Now.AddMinutes(1));
 
-			return await rosterObject;
+			return await summary;
 		}
 
 		public async Task<MatchBoxscore> GetMatchBoxscore(string matchId, bool forceRefresh = false)
 		{
-			var rosterObject = BlobCache.UserAccount.GetOrFetchObject("match_boxscore_" + matchId, async () =>
+			var boxscore = BlobCache.UserAccount.GetOrFetchObject("match_boxscore_" + matchId, async () =>
 			{
 				var data = await ExecuteRequestOnClient<MatchBoxscore>(forceRefresh, $"match/{matchId}/boxscore");
 				if (data == null)
@@ -198,7 +196,7 @@ namespace MiveTra
 				return data;
 			}, DateTimeOffset.Now.AddMinutes(60));
 
-			return await rosterObject;
+			return await boxscore;
 		}
 
 		/// <summary>
@@ -268,13 +266,13 @@ namespace MiveTra
 
 		public async Task<PlayByPlay> GetMatchPlays(string matchId, bool forceRefresh = false)
 		{
-			var rosterObject = BlobCache.UserAccount.GetOrFetchObject("match_plays_" + matchId, async () =>
+			var plays = BlobCache.UserAccount.GetOrFetchObject("match_plays_" + matchId, async () =>
 			{
 				var data = await ExecuteRequestOnClient<PlayByPlay>(forceRefresh, $"match/{matchId}/playbyplay");
 				return data ?? new PlayByPlay();
 			}, DateTimeOffset.Now.AddMinutes(60));
 
-			return await rosterObject;
+			return await plays;
 		}
 
 
@@ -338,7 +336,7 @@ namespace MiveTra
         /// </summary>
         public async Task<LiveMatch> GetLiveMatch(string matchId)
         {
-            var rosterObject = BlobCache.UserAccount.GetOrFetchObject("match_live_" + matchId, async () =>
+            var live = BlobCache.UserAccount.GetOrFetchObject("match_live_" + matchId, async () =>
             {
                 var liveMatch = new LiveMatch();
 
@@ -359,11 +357,11 @@ namespace MiveTra
                         .Replace("\"3\"", "\"c3\"")
                         .Replace("\"4\"", "\"d4\"")
                         .Replace("\"5\"", "\"e5\""), jsonHandler);
-                };
+                }
 
                 return liveMatch;
             }, DateTimeOffset.Now.AddSeconds(45));
-            return await rosterObject;
+            return await live;
         }
         
 

@@ -38,13 +38,13 @@ namespace MiveTra
 		private static void TitleTextPropertyChanged (BindableObject bindable, object oldValue, object newValue)
 		{
 			var control = (LiveLeadersBlock)bindable;
-			string S = "";
+			string title = "";
 			if (newValue != null) {
-				S = newValue.ToString ();
+				title = newValue.ToString ();
 			} else {
-				S = "Unknown";
+				title = "Unknown";
 			}
-			control.FindByName<Label> ("BlockTitle").Text = S;
+			control.FindByName<Label> ("BlockTitle").Text = title;
 		}
 
 

@@ -28,9 +28,9 @@ namespace MiveTra
         /// are built, since both read it in their constructors.
         /// </summary>
         public async Task LoadView(){
-            var H1 = new HostedDataService();
+            var hs = new HostedDataService();
 			
-			App.boxscoreFieldsOrder = (await H1.GetMatchBoxscore (App.currentMatch.matchId.ToString (),true)).fieldOrder.ToArray();
+			App.boxscoreFieldsOrder = (await hs.GetMatchBoxscore (App.currentMatch.matchId.ToString (),true)).fieldOrder.ToArray();
 			
 		    
 			var header = new CustomStandingsHeader ();
@@ -57,8 +57,8 @@ namespace MiveTra
 			public CustomStandingsCell (){
             // Fixed room for 50 labels; a field order with more than 50 entries throws
             // IndexOutOfRange.
-            Label[] value = new Label[50];
-            var f = new StackLayout {
+            Label[] labels = new Label[50];
+            var row = new StackLayout {
 					BackgroundColor = Color.White,
 					Padding = 0,
 					Spacing = 10,
@@ -69,26 +69,24 @@ namespace MiveTra
 				};
 
 		
-		f.SetBinding (StackLayout.BackgroundColorProperty, "RowColor");
+		row.SetBinding (StackLayout.BackgroundColorProperty, "RowColor");
                 
-				// This array is replaced at once by the shared field order; a null order throws at
-				// Count().
-				var n = new string[50];
-				n = App.boxscoreFieldsOrder;
+				// A null field order throws at Count().
+				var fieldOrder = App.boxscoreFieldsOrder;
                 var skipFields = new string[2] { "playerName", "shirtNumber" };
 
 
 				// An empty field order leaves the row as a bare StackLayout.
-				if(n.Count()>0)
+				if(fieldOrder.Count()>0)
 				{
 					int v=0;
-					foreach (string field in n) {
+					foreach (string field in fieldOrder) {
 						// Name and shirt number are drawn outside this table, so they get no
 						// column.
 						if(!(skipFields.Contains(field))) //if it's not the static one that is handled elsewhere
 						{
 						
-						value[v] = new Label 
+						labels[v] = new Label 
                         {
                         WidthRequest = 45,
                         HeightRequest = 50,
@@ -105,7 +103,7 @@ namespace MiveTra
 						switch (Device.RuntimePlatform)
 						{
 							case Device.iOS:
-								value[v].FontFamily = "AvenirNext-Regular ";
+								labels[v].FontFamily = "AvenirNext-Regular ";
 								break;
 							case Device.Android:
 								break;
@@ -119,15 +117,15 @@ namespace MiveTra
                             // one decimal, e.g. 0.456 displays as 45.6 %.
                             if (field.Contains("Percent"))
 							{
-									value[v].SetBinding(Label.TextProperty, field,stringFormat: "{0:P1}");
+									labels[v].SetBinding(Label.TextProperty, field,stringFormat: "{0:P1}");
 									
 								}else{
-                                value[v].SetBinding(Label.TextProperty, field);
+                                labels[v].SetBinding(Label.TextProperty, field);
 									
 								}
 								
 						}
-							f.Children.Add(value[v]);
+							row.Children.Add(labels[v]);
 							
 						}
                     // v also advances for skipped fields, so label slots are indexed by position
@@ -135,7 +133,7 @@ namespace MiveTra
                     v++;
 					}
                 }
-                this.View = f;
+                this.View = row;
 			}
 			
 			
@@ -148,9 +146,9 @@ namespace MiveTra
 		{
 			public CustomStandingsHeader ()
 			{
-				Label[] value = new Label[50];
+				Label[] labels = new Label[50];
                                     
-				var g = new StackLayout {
+				var headerRow = new StackLayout {
 					BackgroundColor = Color.Transparent,
 					Orientation = StackOrientation.Horizontal,
 					HorizontalOptions = LayoutOptions.Fill,
@@ -158,21 +156,20 @@ namespace MiveTra
 					Padding = 0
 				};
 
-						var n = new string[50];
-				n = App.boxscoreFieldsOrder;
+				var fieldOrder = App.boxscoreFieldsOrder;
                 var skipFields = new string[2] { "playerName", "shirtNumber" };
 
-				if(n.Count()>0)
+				if(fieldOrder.Count()>0)
 				{
 				int v=0;
-				foreach (string field in n) {
+				foreach (string field in fieldOrder) {
 					if(!(skipFields.Contains(field))) //if it's not the static one that is handled elsewhere
 					{
 							
                         // Heading text is the translation of a key built from the sport and the
                         // field, e.g. STAT_PERSONMATCH_ plus sport plus _points_ABBREV for a field
                         // named points.
-                        value[v] = new Label 
+                        labels[v] = new Label 
                         {
                             Text = ("STAT_PERSONMATCH_" + DependencyService.Get<IAppConfigService>().Config.DataFeedSettings.Sport + "_" + field + "_ABBREV").Translate(),
                             WidthRequest = 45,
@@ -193,13 +190,13 @@ namespace MiveTra
 						}
 						                        
 						
-							g.Children.Add(value[v]);
+							headerRow.Children.Add(labels[v]);
 							
 						}
 					v++;
                     }
                 }
-                this.Content = g;
+                this.Content = headerRow;
 			}
 		}
 	}

@@ -165,7 +165,7 @@ namespace MiveTra
                     // Overtime is inferred when the home period list holds more than
                     // numberOfPeriods + 1 entries; with 4 periods, 6 or more entries sets inOT, so
                     // the list is taken to carry one extra entry beyond the regular periods.
-                    if (mSummary.periodbyperiod.homeperiods.Count > ((mSummary.common.CompDetails.numberOfPeriods) + 1))
+                    if (mSummary.periodbyperiod.homeperiods.Count > mSummary.common.CompDetails.numberOfPeriods + 1)
                     {
                         inOT = true;
                     }
@@ -217,8 +217,8 @@ namespace MiveTra
                         // Each field name is looked up by reflection as a property of the stat
                         // object's runtime type; a name with no matching property is skipped
                         // quietly rather than failing.
-                        var props = mSummary.comparisonStats[0].GetType().GetRuntimeProperty(field.ToString());
-                        if (props != null)
+                        var prop = mSummary.comparisonStats[0].GetType().GetRuntimeProperty(field);
+                        if (prop != null)
                         {
                             var c = new StatBar();
 
@@ -228,8 +228,8 @@ namespace MiveTra
                             // Both teams are read with the property found on the first entry, so
                             // comparisonStats must hold at least two entries of the same shape,
                             // home first; the values must convert to double.
-                            c.team1 = Convert.ToDouble(props.GetValue(mSummary.comparisonStats[0]));
-                            c.team2 = Convert.ToDouble(props.GetValue(mSummary.comparisonStats[1]));
+                            c.team1 = Convert.ToDouble(prop.GetValue(mSummary.comparisonStats[0]));
+                            c.team2 = Convert.ToDouble(prop.GetValue(mSummary.comparisonStats[1]));
                             // A field counts as a percentage only by the case-sensitive substring
                             // "Percent" in its name.
                             if (field.Contains("Percent"))
@@ -283,8 +283,7 @@ namespace MiveTra
             {
                 HostedDataService d = new HostedDataService();
                 // Get Match Boxscore data
-                var result = await d.GetMatchBoxscore(matchDetails.matchId.ToString(), true);
-                matchBoxscore = result;
+                matchBoxscore = await d.GetMatchBoxscore(matchDetails.matchId.ToString(), true);
 
                 // Rows get 1-based positions within their own team, so home and away both start at
                 // 1.
@@ -348,9 +347,7 @@ namespace MiveTra
 			{
 				HostedDataService d = new HostedDataService();
                 // Get Match play data
-				var result = await d.GetMatchPlays(matchDetails.matchId.ToString(), true);
-
-                matchPlayByPlay = result;
+				matchPlayByPlay = await d.GetMatchPlays(matchDetails.matchId.ToString(), true);
 
                 // Clock entries are dropped before anything else, so they appear in no period
                 // list.

@@ -7,9 +7,9 @@ namespace MiveTra
 		/// <summary>
 		/// The news item becomes the binding context, so page bindings resolve against its fields.
 		/// </summary>
-		public NewsDetailPage(RSSFeedItem _NewsItem) : base(false)
+		public NewsDetailPage(RSSFeedItem newsItem) : base(false)
 		{
-			this.BindingContext = _NewsItem;
+			this.BindingContext = newsItem;
 		}
 	}
 }

@@ -28,14 +28,14 @@ namespace MiveTra
         /// </summary>
         private async void OnItemSelected(object sender, SelectedItemChangedEventArgs args)
         {
-            var _NewsFeedItem = args.SelectedItem as RSSFeedItem;
+            var newsFeedItem = args.SelectedItem as RSSFeedItem;
 
             // Selection cleared to null also raises this event, so it must return here.
-            if (_NewsFeedItem == null)
+            if (newsFeedItem == null)
             {
                 return;
             }
-            await this.Navigation.PushAsync(new NewsDetailPage(_NewsFeedItem));
+            await this.Navigation.PushAsync(new NewsDetailPage(newsFeedItem));
 
             // Cleared after the push completes so the list does not stay highlighted on return.
             this.FindByName<ListView>("NewsListView").SelectedItem = null;

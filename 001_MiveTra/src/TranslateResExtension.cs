@@ -27,12 +27,12 @@ namespace MiveTra
             switch(Xamarin.Forms.Device.RuntimePlatform)
             {
                 case Device.iOS:
-                    var a = DependencyService.Get<ILocalize>();
-                    ci = a.GetCurrentCultureInfo();
+                    var iosLocalize = DependencyService.Get<ILocalize>();
+                    ci = iosLocalize.GetCurrentCultureInfo();
                     break;
                 case Device.Android:
-                    var b = DependencyService.Get<ILocalize>();
-                    ci = b.GetCurrentCultureInfo();
+                    var androidLocalize = DependencyService.Get<ILocalize>();
+                    ci = androidLocalize.GetCurrentCultureInfo();
                     break;
 
             }

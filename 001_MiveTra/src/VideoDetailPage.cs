@@ -11,9 +11,9 @@ namespace MiveTra
 		/// <summary>
 		/// The feed item becomes the binding context, so page bindings resolve against its fields.
 		/// </summary>
-		public VideoDetailPage(RSSFeedItem _NewsItem) : base(false)
+		public VideoDetailPage(RSSFeedItem videoItem) : base(false)
 		{
-			this.BindingContext = _NewsItem;
+			this.BindingContext = videoItem;
 		}
 	}
 

@@ -30,13 +30,13 @@ namespace MiveTra
 		/// </summary>
 		private async void OnItemSelected(object sender, SelectedItemChangedEventArgs args)
 		{
-			var _VideoFeedItem = args.SelectedItem as RSSFeedItem;
+			var videoFeedItem = args.SelectedItem as RSSFeedItem;
 
-			if (_VideoFeedItem == null)
+			if (videoFeedItem == null)
 			{
 				return;
 			}
-			await this.Navigation.PushAsync(new VideoDetailPage(_VideoFeedItem));
+			await this.Navigation.PushAsync(new VideoDetailPage(videoFeedItem));
 
 			this.FindByName<ListView>("VideoListView").SelectedItem = null;
 		}

@@ -8,9 +8,9 @@ namespace MiveTra.Droid.Core.Droid.Helpers
         /// Multiplies by ScaledDensity, so the user's font scale also affects the result; 10 sp at
         /// 2.0 gives 20 px.
         /// </summary>
-        public static float SpToPixels( float pixels )
+        public static float SpToPixels( float sp )
         {
-            return pixels * ( Android.App.Application.Context.Resources.DisplayMetrics.ScaledDensity );
+            return sp * ( Android.App.Application.Context.Resources.DisplayMetrics.ScaledDensity );
         }
     }
 }

@@ -9,6 +9,7 @@ using System.Linq;
 using Xamarin.Forms.Internals;
 using MiveTra.Core.Services;
 using Plugin.Connectivity;
+using MiveTra.Core.Messages;
 
 namespace MiveTra
 {
@@ -58,7 +59,7 @@ namespace MiveTra
 
             inOT = false;
 
-            MessagingCenter.Subscribe<BaseViewModel>(this, "CompChangedMessage", (obj) =>
+            MessagingCenter.Subscribe<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage, (obj) =>
             {
                 // Clearing this flag lets the base behaviour run the load again for the new
                 // competition.
@@ -101,25 +102,25 @@ namespace MiveTra
 
                 LeadersData.Clear();
 
-                foreach (string fields in FieldList)
+                foreach (string field in FieldList)
                 {
                     // Throws if a field has no matching property on Leaders; the catch below then
                     // shows the generic error.
-                    List<LeaderDetails> currentLeaderList = (List<LeaderDetails>)currentLeader.GetType().GetRuntimeProperty(fields).GetValue(currentLeader);
+                    List<LeaderDetails> currentLeaderList = (List<LeaderDetails>)currentLeader.GetType().GetRuntimeProperty(field).GetValue(currentLeader);
 
                     foreach (var item in currentLeaderList)
                     {
                         // Only values above zero are rewritten, so "0" stays unchanged and is
                         // removed below; a non-numeric value throws and aborts the whole load.
                         // The feed writes decimals with a dot whatever the device's culture.
-                        if (fields.IndexOf("Percent") > 0 && Double.Parse(item.value, CultureInfo.InvariantCulture) > 0) {
+                        if (field.IndexOf("Percent") > 0 && Double.Parse(item.value, CultureInfo.InvariantCulture) > 0) {
 
                             var s = Math.Round(Double.Parse(item.value, CultureInfo.InvariantCulture) * 100, 1);
 
                             item.value = s.ToString() + "%";
                         }
 
-                        if (fields.IndexOf("Minute") > 0 && Double.Parse(item.value, CultureInfo.InvariantCulture) > 0) {
+                        if (field.IndexOf("Minute") > 0 && Double.Parse(item.value, CultureInfo.InvariantCulture) > 0) {
 
                             item.value = item.value.Replace(".", ":");
                         }
@@ -133,7 +134,7 @@ namespace MiveTra
 
                     // Title key example: sport "Basketball" and field "sPoints" give
                     // "STAT_PERSONCOMP_Basketball_sPoints_NAME".
-                    leaders.Title = ("STAT_PERSONCOMP_" + AppConfigService.Config.DataFeedSettings.Sport + "_" + fields + "_NAME").Translate();
+                    leaders.Title = ("STAT_PERSONCOMP_" + AppConfigService.Config.DataFeedSettings.Sport + "_" + field + "_NAME").Translate();
 
                     leaders.Leaders = currentLeaderList.Take(10).ToList();
 
@@ -207,7 +208,7 @@ namespace MiveTra
 
                         // This view model subscribes to this message too, so a change triggers its
                         // own reload.
-                        MessagingCenter.Instance.Send<BaseViewModel>(this, "CompChangedMessage");
+                        MessagingCenter.Instance.Send<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage);
                     }
                 }
                 else

@@ -8,6 +8,7 @@ using System.Linq;
 using Plugin.Connectivity;
 using MiveTra.Core.Views;
 using MiveTra.Core.Helpers;
+using MiveTra.Core.Messages;
 
 namespace MiveTra
 {
@@ -35,7 +36,7 @@ namespace MiveTra
             
 
             // Columns depend on the competition, so they are rebuilt whenever it changes.
-            MessagingCenter.Subscribe<BaseViewModel>(this, "CompChangedMessage", (obj) =>
+            MessagingCenter.Subscribe<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage, (obj) =>
           {
               LoadColumns();
           });
@@ -108,7 +109,7 @@ namespace MiveTra
                 var template = new DataTemplate(() =>
                 {
                     var ListViewCell = new StackLayout { Spacing = 4, Padding = new Thickness(5, 0, 5, 0),};
-                    ListViewCell.Orientation = StackOrientation.Horizontal;;
+                    ListViewCell.Orientation = StackOrientation.Horizontal;
                     ListViewCell.HeightRequest = 30;
 
                     // index
@@ -118,7 +119,7 @@ namespace MiveTra
                         FontSize = 12,
                         StyleClass = new List<string>
                         {
-                            (Device.RuntimePlatform == "Android" ? "teamTextDroid" : "teamTextiOS")
+                            (Device.RuntimePlatform == Device.Android ? "teamTextDroid" : "teamTextiOS")
                         }
                     };
                     indexLabel.SetBinding(Label.TextProperty, new Binding("index"));
@@ -139,7 +140,7 @@ namespace MiveTra
                         FontSize = 12,
                         StyleClass = new List<string>
                         {
-                            (Device.RuntimePlatform == "Android" ? "teamTextDroid" : "teamTextiOS")
+                            (Device.RuntimePlatform == Device.Android ? "teamTextDroid" : "teamTextiOS")
                         }
                     };
                     nameLabel.SetBinding(Label.TextProperty, new Binding("teamNameInternational"));
@@ -160,14 +161,14 @@ namespace MiveTra
                         columnLabel.FontSize = 12;
                         columnLabel.VerticalTextAlignment = TextAlignment.Center;
                         columnLabel.HorizontalTextAlignment = TextAlignment.Center;
-                        if (Device.RuntimePlatform == "iOS") {
+                        if (Device.RuntimePlatform == Device.iOS) {
                             columnLabel.FontFamily = "AvenirNext-Regular";
                         }
 
                         columnLabel.StyleClass = new List<string>
                         {
-                            (Device.RuntimePlatform == "Android" ? "teamTextDroid" : "teamTextiOS")
-                        };;
+                            (Device.RuntimePlatform == Device.Android ? "teamTextDroid" : "teamTextiOS")
+                        };
 
                         // The field name is used directly as a binding path on the row item. A
                         // name with no matching property leaves the cell blank.

@@ -7,6 +7,7 @@ using Plugin.Connectivity;
 using System.Windows.Input;
 using System.Linq;
 using MiveTra.Core.Helpers;
+using MiveTra.Core.Messages;
 
 namespace MiveTra
 {
@@ -30,7 +31,7 @@ namespace MiveTra
             _navigation = navigation;
 
             // Refresh when comp is changed from Filter page
-            MessagingCenter.Subscribe<BaseViewModel>(this, "CompChangedMessage", (obj) =>
+            MessagingCenter.Subscribe<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage, (obj) =>
                 {
                     IsLoadDataCommandExecuted = false;
                     LoadDataCommandBehaviour(null);
@@ -146,7 +147,7 @@ namespace MiveTra
                         Settings.CurrentDate = string.Empty;
                         Teams.Clear();
 
-                        MessagingCenter.Instance.Send<BaseViewModel>(this, "CompChangedMessage");
+                        MessagingCenter.Instance.Send<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage);
                     }
 
                 }

@@ -13,10 +13,10 @@ namespace MiveTra.Core
         {
             // XAML is loaded before the stylesheet so the Resources it defines exist before the
             // sheet is added.
-            var xaml = DependencyService.Get<IXamlCacheService>().GetXamlStr(GetType(), "XAML/TabbedPages/");
+            var xaml = DependencyService.Get<IXamlCacheService>().GetXamlStr(GetType(), Folders.XamlTabbedPages);
             this.LoadFromXaml(xaml);
 
-            var css = DependencyService.Get<ICSSCacheService>().GetCSSStr(GetType(), "CSS/Pages/");
+            var css = DependencyService.Get<ICSSCacheService>().GetCSSStr(GetType(), Folders.CSSPages);
 
             // A missing or empty stylesheet is allowed and simply skipped.
             if (!String.IsNullOrEmpty(css))

@@ -14,7 +14,7 @@ namespace MiveTra.ResourceDictionaries
 
             // The XAML text is found by the concrete subclass type, so each dictionary needs a
             // matching entry under this folder.
-            var xaml = xamlService.GetXamlStr(GetType(), "XAML/ResourceDictionaries/");
+            var xaml = xamlService.GetXamlStr(GetType(), Folders.XamlResourceDictionaries);
 
             this.LoadFromXaml(xaml);
         }

@@ -103,7 +103,7 @@ namespace MiveTra.Core.Services
 				{
 					string lang = _localize.GetCurrentCultureInfo().TwoLetterISOLanguageName;
 
-					file = _configProvider.ProvideBaseURL() + $"/Localization/Translations/{lang}.json";
+					file = _configProvider.ProvideBaseURL() + $"/{Folders.Translations}/{lang}.json";
 					var translationsJson = GetString(file).GetAwaiter().GetResult();
 					translations = JsonConvert.DeserializeObject<ConcurrentDictionary<string, TranslationItem>>(translationsJson);
 				}

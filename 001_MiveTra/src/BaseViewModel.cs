@@ -30,7 +30,7 @@ namespace MiveTra
 
 			UpdatePagePosition = new Command(ExecuteUpdatePagePosition);
 
-			((System.Collections.ObjectModel.Collection<PageButton>)PageButtons).Clear();
+			PageButtons.Clear();
 			// The command can run only while IsLoadDataCommandExecuted is false; it becomes true
 			// on first run, so a subclass must reset the flag to load again.
 			LoadDataCommand = new Command(LoadDataCommandBehaviour, (obj) => !IsLoadDataCommandExecuted);

@@ -70,12 +70,10 @@ namespace MiveTra
         {
             // Returns the cached string while it is under 120 minutes old; otherwise the fetch
             // runs and its result is stored with a new 120-minute expiry.
-            var rssCache = await BlobCache.UserAccount.GetOrFetchObject("rssFeed_" + cacheKey, async () =>
+            return await BlobCache.UserAccount.GetOrFetchObject("rssFeed_" + cacheKey, async () =>
             {
                 return await ReturnFeed(rssFeed);
             }, DateTimeOffset.Now.AddMinutes(120));
-            
-            return rssCache;
         }
 
         public async Task<string> ReturnFeed(string rssFeed)
@@ -128,9 +126,7 @@ namespace MiveTra
                                        Image = (string)item.Element(media + "group").Element(media + "thumbnail").Attribute("url"),
                                    };
                 // ToList runs the query once, so each Id is assigned exactly once.
-                var feedList = rssFeedItems.ToList();
-
-                return feedList;
+                return rssFeedItems.ToList();
             });
         }
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using MiveTra.Core.Helpers;
 using System.Linq;
 using System.Threading.Tasks;
+using MiveTra.Core.Messages;
 
 namespace MiveTra
 {
@@ -62,7 +63,7 @@ namespace MiveTra
 
 			// A competition change from CompSelectedIndex arrives here; clearing the flag lets the
 			// once-only load run again.
-			MessagingCenter.Subscribe<BaseViewModel>(this, "CompChangedMessage", (obj) =>
+			MessagingCenter.Subscribe<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage, (obj) =>
 			{
 				this.IsLoadDataCommandExecuted = false;
 				LoadDataCommandBehaviour(null);
@@ -108,13 +109,11 @@ namespace MiveTra
 					}
 					// Stores the 1-based position of the named round, e.g. a match at index 2
 					// gives "3"; with no match it gives "0".
-					var temp = index + 1;
-					Settings.CurrentRound = temp.ToString();
+					Settings.CurrentRound = (index + 1).ToString();
 				}
 
 				var hs = new HostedDataService();
-				var matches = await hs.GetMatches(true);
-				var matchList = matches;
+				var matchList = await hs.GetMatches(true);
 				Settings.CurrentComp = matchList.competitionId;
 				var otherMatches = await hs.GetOtherMatches(true);
 				// OtherMatches is for getting scores of non-live matches for the dates that are within the visible matches to the user
@@ -269,7 +268,7 @@ namespace MiveTra
 				if (Comps.Count == 0)
 				{
 					Comps.Clear();
-					compList = hs.GetFilterComps((matchList.FilterLists));
+					compList = hs.GetFilterComps(matchList.FilterLists);
 					Comps.ReplaceRange(compList);
 				}
 
@@ -285,8 +284,8 @@ namespace MiveTra
 				HasMatchTypes = matchList.matchTypes.Count > 1;
 				// When the current round name is not found, currentRoundIndex is -1, so Next shows
 				// unless the list is empty and Previous is hidden.
-				ShowNextRound = currentRoundIndex + 1 != matchList.roundDetails.Count ? true : false;
-				ShowPreviousRound = currentRoundIndex > 0 ? true : false;
+				ShowNextRound = currentRoundIndex + 1 != matchList.roundDetails.Count;
+				ShowPreviousRound = currentRoundIndex > 0;
 				#region Add IN_PROGRESS, non live scores
 				// Live scores come from otherMatches; this relies on competitors[0] being home and
 				// [1] away, as set above.
@@ -301,9 +300,8 @@ namespace MiveTra
 						MatchList[index].competitors[0].scoreString = m.homescore.ToString();
 						MatchList[index].competitors[1].scoreString = m.awayscore.ToString();
 
-						var tempTestList = MatchList.ToList();
 						// Replacing the list with itself makes the view redraw the changed items.
-						MatchList.ReplaceRange(tempTestList);
+						MatchList.ReplaceRange(MatchList.ToList());
 					}
 				}
 
@@ -317,8 +315,7 @@ namespace MiveTra
 						MatchList[index].competitors[0].scoreString = m.homescore.ToString();
 						MatchList[index].competitors[1].scoreString = m.awayscore.ToString();
 
-						var tempTestList = MatchList.ToList();
-						MatchList.ReplaceRange(tempTestList);
+						MatchList.ReplaceRange(MatchList.ToList());
 					}
 				}
 				#endregion
@@ -393,7 +390,7 @@ namespace MiveTra
 						HasMatchTypes = false;
 						MatchList.Clear();
 						SameComp = false;
-						MessagingCenter.Instance.Send<BaseViewModel>(this, "CompChangedMessage");
+						MessagingCenter.Instance.Send<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage);
 					}
 				}
 				else
@@ -452,10 +449,10 @@ namespace MiveTra
 			}
 			// The tapped parameter is a step such as 1 or -1 added to the current round position;
 			// a step outside RoundList throws.
-			var tappedText = int.Parse(s.ToString());
+			var step = int.Parse(s.ToString());
 
-			Settings.CurrentRound = RoundList[index + tappedText].number;
-			Settings.CurrentRoundName = RoundList[index + tappedText].name;
+			Settings.CurrentRound = RoundList[index + step].number;
+			Settings.CurrentRoundName = RoundList[index + step].name;
 			LoadMatchesCommand.Execute(null);
 		}
 
@@ -465,9 +462,9 @@ namespace MiveTra
 		}
 		private void PoolTapped(Object s)
 		{
-			var tappedText = ((PoolDetail)s);
+			var tappedPool = (PoolDetail)s;
 			ClearCurrents();
-			Settings.CurrentPool = tappedText.poolId;
+			Settings.CurrentPool = tappedPool.poolId;
 			LoadMatchesCommand.Execute(null);
 		}
 
@@ -477,9 +474,9 @@ namespace MiveTra
 		}
 		private void PhaseTapped(Object s)
 		{
-			var tappedText = ((PhaseDetail)s);
+			var tappedPhase = (PhaseDetail)s;
 			ClearCurrents();
-			Settings.CurrentPhase = tappedText.name;
+			Settings.CurrentPhase = tappedPhase.name;
 			LoadMatchesCommand.Execute(null);
 		}
 
@@ -491,9 +488,9 @@ namespace MiveTra
 		{
 			// Each filter tap resets all other filters, so only the tapped one applies to the next
 			// load.
-			var tappedText = ((MatchType)s);
+			var tappedMatchType = (MatchType)s;
 			ClearCurrents();
-			Settings.CurrentMatchType = tappedText.matchType;
+			Settings.CurrentMatchType = tappedMatchType.matchType;
 			LoadMatchesCommand.Execute(null);
 		}
 

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Linq;
 using MiveTra.Core.Helpers;
 using System.Reactive.Linq;
+using MiveTra.Core.Messages;
 
 namespace MiveTra
 {
@@ -38,7 +39,7 @@ namespace MiveTra
             OpenTeamCommand = new Command(OpenTeamCommandBehaviour);
 
             // Refresh when comp is changed from Filter page
-            MessagingCenter.Subscribe<BaseViewModel>(this, "CompChangedMessage", (obj) =>
+            MessagingCenter.Subscribe<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage, (obj) =>
                 {
                     // The flag is cleared before reloading so that the load runs again for the
                     // newly chosen competition.
@@ -130,7 +131,7 @@ namespace MiveTra
             try
             {
                 // This must be read before the response below overwrites Settings.CurrentComp.
-                SameComp = CurrentCompName == Settings.CurrentComp ? true : false;
+                SameComp = CurrentCompName == Settings.CurrentComp;
 
                 HostedDataService hs = new HostedDataService();
 
@@ -185,10 +186,10 @@ namespace MiveTra
 
                 // A filter is shown only when it has more than one option. Zero or one option
                 // hides it.
-                HasPools = items.poolDetails.Count > 1 ? true : false;
+                HasPools = items.poolDetails.Count > 1;
 
-                HasPhases = items.phases.Count > 1 ? true : false;
-                HasMatchTypes = items.matchTypes.Count > 1 ? true : false;
+                HasPhases = items.phases.Count > 1;
+                HasMatchTypes = items.matchTypes.Count > 1;
             }
 
             catch (Exception)
@@ -238,7 +239,7 @@ namespace MiveTra
                         SameComp = false;
 
 
-                        MessagingCenter.Instance.Send<BaseViewModel>(this, "CompChangedMessage");
+                        MessagingCenter.Instance.Send<BaseViewModel>(this, MessagingCenterMessages.CompChangedMessage);
                     }
 
                 }

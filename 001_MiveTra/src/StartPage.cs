@@ -13,7 +13,7 @@ namespace MiveTra
         {
             // Tabs are added in this order. A disabled flag removes its tab, and the later tabs
             // shift left to fill the gap.
-            if (GlobalVariables.ShowSchedule == true)
+            if (GlobalVariables.ShowSchedule)
             {
                 var schedulePage = new NavigationPage(new SchedulePage());
                 // Only iOS gets a tab icon.
@@ -22,7 +22,7 @@ namespace MiveTra
                 Children.Add(schedulePage);
             }
 
-            if (GlobalVariables.ShowStandings == true)
+            if (GlobalVariables.ShowStandings)
             {
                 var standingsPage = new NavigationPage(new StandingsPage());
                 if (Device.RuntimePlatform == Device.iOS) standingsPage.Icon = "tab_standings.png";    
@@ -30,7 +30,7 @@ namespace MiveTra
                 Children.Add(standingsPage);
             }
 
-            if (GlobalVariables.ShowTeams == true)
+            if (GlobalVariables.ShowTeams)
             {
                 var teamsPage = new NavigationPage(new TeamsPage());
                 if (Device.RuntimePlatform == Device.iOS) teamsPage.Icon = "tab_teams.png";
@@ -38,7 +38,7 @@ namespace MiveTra
                 Children.Add(teamsPage);
             }
 
-            if (GlobalVariables.ShowLeaders == true)
+            if (GlobalVariables.ShowLeaders)
             {
                 var leadersPage = new NavigationPage(new LeadersPage());
                 if (Device.RuntimePlatform == Device.iOS) leadersPage.Icon = "tab_leaders.png";
@@ -46,7 +46,7 @@ namespace MiveTra
                 Children.Add(leadersPage);
             }
 
-            if (GlobalVariables.ShowNews == true)
+            if (GlobalVariables.ShowNews)
             {
                 var newsPage = new NavigationPage(new NewsListPage());
                 if (Device.RuntimePlatform == Device.iOS) newsPage.Icon = "tab_news.png";

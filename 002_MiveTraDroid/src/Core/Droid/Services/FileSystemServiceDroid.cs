@@ -13,7 +13,7 @@ namespace MiveTra.Droid.Core.Droid.Services
         public bool FileExists( string filePath )
         {
             // This needs MainActivity.Instance to be set, otherwise dereferencing it throws.
-            var assetsMgr = (MainActivity.Instance as Context).Assets;
+            var assetsMgr = MainActivity.Instance.Assets;
 
             try
             {
@@ -29,7 +29,7 @@ namespace MiveTra.Droid.Core.Droid.Services
 
         public string ReadData( string fileName )
         {
-            var assetsMgr = (MainActivity.Instance as Context).Assets;
+            var assetsMgr = MainActivity.Instance.Assets;
 
             // Reads from the APK assets, not the file system; a missing file throws.
             using ( var reader = new StreamReader( assetsMgr.Open( fileName ) ) )

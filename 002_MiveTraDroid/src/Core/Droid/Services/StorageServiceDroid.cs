@@ -29,7 +29,7 @@ namespace MiveTra.Droid.Core.Droid.Services
                 }
                 using (var streamReader = new StreamReader(urlFile))
                 {
-                    return streamReader.ReadToEnd(); ;
+                    return streamReader.ReadToEnd();
                 }
             }
             set
